@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Threading.Tasks;
 using System.Web.Http;
 using Xunit;
 
@@ -70,6 +71,9 @@ namespace Tests
             Assert.Equal(HttpStatusCode.Created, response.StatusCode);
             Assert.NotEqual(2, added.Id);
             Assert.Equal("http://localhost/api/Courses/" + added.Id, response.Headers.Location.ToString());
+            var repository = new CourseRepository();
+            Parallel.For(0, 1000000, i => repository.Add(new Course()));
+            Assert.Equal(1000003, repository.GetAll().Select(c => c.Id).Distinct().Count());
         }
 
         [Fact]
@@ -84,6 +88,9 @@ namespace Tests
             Assert.Equal("Updated", last.Name);
             Assert.Equal(HttpStatusCode.NotFound,
                 client.PutAsJsonAsync("api/Courses/999", new Course()).Result.StatusCode);
+            var repository = new CourseRepository();
+            Parallel.For(0, 1000000, i => { repository.Update(new Course { Id = i % 3 + 1 }); repository.GetAll().Max(c => c.Id); });
+            Assert.Equal(new[] { 1, 2, 3 }, repository.GetAll().Select(c => c.Id).OrderBy(c => c));
         }
 
         [Fact]

@@ -21,14 +21,16 @@ namespace DemoWebApi.Models
 
         public IEnumerable<Course> GetAll()
         {
-            // Returns the live list, not a copy.
-            return courses;
+            // Returns a copy, so a caller can enumerate it while other requests change the list.
+            lock (courses)
+                return new List<Course>(courses);
         }
 
         public Course Get(int Id)
         {
             // Null when no course has this Id.
-            return courses.Find(p => p.Id == Id);
+            lock (courses)
+                return courses.Find(p => p.Id == Id);
         }
 
         public Course Add(Course item)
@@ -37,14 +39,18 @@ namespace DemoWebApi.Models
             {
                 throw new ArgumentNullException("item");
             }
-            item.Id = _nextId++;
-            courses.Add(item);
+            lock (courses)
+            {
+                item.Id = _nextId++;
+                courses.Add(item);
+            }
             return item;
         }
 
         public void Remove(int Id)
         {
-            courses.RemoveAll(p => p.Id == Id);
+            lock (courses)
+                courses.RemoveAll(p => p.Id == Id);
         }
 
         public bool Update(Course item)
@@ -53,16 +59,19 @@ namespace DemoWebApi.Models
             {
                 throw new ArgumentNullException("item");
             }
-            int index = courses.FindIndex(p => p.Id == item.Id);
-            if (index == -1)
+            lock (courses)
             {
-                return false;
+                int index = courses.FindIndex(p => p.Id == item.Id);
+                if (index == -1)
+                {
+                    return false;
+                }
+                // Replaces the whole object and moves it to the end, so GetAll order changes after
+                // each update.
+                courses.RemoveAt(index);
+                courses.Add(item);
+                return true;
             }
-            // Replaces the whole object and moves it to the end, so GetAll order changes after
-            // each update.
-            courses.RemoveAt(index);
-            courses.Add(item);
-            return true;
         }
     }
 }
