@@ -1,6 +1,8 @@
 using DemoClient;
 using System;
 using System.IO;
+using System.Net;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Tests
@@ -23,11 +25,20 @@ namespace Tests
         }
 
         [Fact]
-        public void MainWithoutServiceAsksToTryAgain()
+        public void MainAsksToTryAgainOnlyWithoutService()
         {
             var output = CaptureConsole();
-            typeof(Client).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
+            Action main = () => typeof(Client).Assembly.EntryPoint.Invoke(null, new object[] { new string[0] });
+            main();
             Assert.Contains("Please try again - server hasn't started yet", output.ToString());
+            // A service that answers 404 to all: the failed POST leaves no address for the PUT.
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://localhost:15117/");
+            listener.Start();
+            Task.Run(() => { while (true) { var r = listener.GetContext().Response; r.StatusCode = 404; r.Close(); } });
+            var thrown = Record.Exception(main);
+            listener.Stop();
+            Assert.IsType<NullReferenceException>(thrown.InnerException);
         }
     }
 }

@@ -100,7 +100,7 @@ namespace DemoClient {
         // took effect.
         course.Semester = "Spring";
 
-        // courseUri stays null if the POST failed, and this line then throws into the catch below.
+        // courseUri stays null if the POST failed, and this line then throws.
         response = client.PutAsJsonAsync(courseUri.PathAndQuery, course).Result;
         ShowCourses(client);
         Console.Write("\n  {0} ({1})", (int)response.StatusCode, response.ReasonPhrase);
@@ -114,7 +114,7 @@ namespace DemoClient {
         ShowCourses(client);
         Console.Write("\n  {0} ({1})", (int)response.StatusCode, response.ReasonPhrase);
       }
-      catch {
+      catch (AggregateException ex) when (ex.InnerException is HttpRequestException) {
         Console.Write("\n  Please try again - server hasn't started yet");
       }
 
